@@ -8,7 +8,7 @@ namespace Evveto.Update.Notifier
     [Guid("a00fbdc3-d747-43f1-8735-0fba290ef2c5")]
     public sealed class UpdateNotification
     {
-        private const string Caption = "Evveto Update Notification";
+        internal const string Caption = "Evveto Update Notification";
 
         public void Execute(string serverXmlPath, bool upgradeProtectionSpecified,
             DateTime upgradeExpire, string solutionVersion, bool printTraceInfo = false)

@@ -70,6 +70,8 @@ namespace Evveto.Update.Notifier
 
         public void PrintDebug(string text)
         {
+            if (printTraceInfo)
+                System.Diagnostics.Trace.WriteLine(text);
         }
         public bool UpdateRequired(string solutionVersion, ref bool minorUpdate, ref string errorMessage)
         {
