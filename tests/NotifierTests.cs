@@ -91,8 +91,9 @@ public class NotifierTests
         Assert.Contains("expired on " + expire.ToString("d"), Notification(Release("2.0.0.0"), "1.0.0.0", expire));
         Assert.DoesNotContain("expired", Notification(Release("1.0.0.1"), "1.0.0.0", expire));
         Assert.DoesNotContain("expired", Notification(Release("2.0.0.0"), "1.0.0.0", new DateTime(2024, 2, 1)));
-        Assert.Contains("Version 2.0.0.0 of Books is up to date.", Notification(Release("2.0.0.0"), "2.0.0.0"));
-        Assert.DoesNotContain("https://", Notification(Release("2.0.0.0"), "2.0.0.0"));
+        string upToDate = Notification(Release("2.0.0.0"), "2.0.0.0");
+        Assert.Contains("Version 2.0.0.0 of Books is up to date.", upToDate);
+        Assert.DoesNotContain("https://", upToDate);
         Assert.DoesNotContain("Books", Notification(Release("latest"), "2.0.0.0"));
     }
 

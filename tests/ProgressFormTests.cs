@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -7,10 +8,10 @@ using Xunit;
 
 public class ProgressFormTests
 {
-    static (BackgroundWorkerProgressForm, System.ComponentModel.RunWorkerCompletedEventArgs) Run(ProgressDoWorkEventHandler work)
+    static (BackgroundWorkerProgressForm, RunWorkerCompletedEventArgs) Run(ProgressDoWorkEventHandler work)
     {
         BackgroundWorkerProgressForm form = new BackgroundWorkerProgressForm(), sender = null;
-        System.ComponentModel.RunWorkerCompletedEventArgs completed = null;
+        RunWorkerCompletedEventArgs completed = null;
         form.DoWork += work;
         form.RunWorkerCompleted += (f, e) => { sender = f; completed = e; };
         form.ShowDialog();
