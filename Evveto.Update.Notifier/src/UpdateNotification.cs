@@ -21,10 +21,9 @@ namespace Evveto.Update.Notifier
                     Caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            NotificationForm f = new NotificationForm(solutionVersion, upgradeProtectionSpecified,
-                upgradeExpire, serverXmlPath, printTraceInfo);
             // Modal, so Execute does not return until the customer closes the notification.
-            f.ShowDialog();
+            new NotificationForm(solutionVersion, upgradeProtectionSpecified,
+                upgradeExpire, serverXmlPath, printTraceInfo).ShowDialog();
         }
     }
 
